@@ -277,8 +277,8 @@ public class EnemyControl : Player
                 AddToMoveVector(moving.normalized);
             }
             
-            // The -90 offset, which the static and wander branches do not apply, accounts for the
-            // sprite facing up.
+            // The -90 offset, which the wander branch does not apply, accounts for the sprite facing
+            // up.
             TargetForward = Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg - 90f;
             IsShooting = true;
         }
@@ -311,7 +311,7 @@ public class EnemyControl : Player
                 AddToMoveVector(moving.normalized);
             }
 
-            TargetForward = Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg;
+            TargetForward = Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg - 90f;
             IsShooting = true;
         }
         else

@@ -185,7 +185,7 @@ public class GuiControl : MonoBehaviour
     {
         inGamePanel.PlayReverse();
         gunsT2.PlayReverse(); gunsT3.PlayReverse();
-        gunsT4.PlayReverse();
+        gunsT4.PlayReverse(); gunsT5.PlayReverse(); gunsT6.PlayReverse();
         upGradePanel.PlayReverse();
         guns2isOpen = false; guns3isOpen = false;
         guns4isOpen = false; guns5isOpen = false; guns6isOpen = false; upGradePasnelisOpen = false;
@@ -196,7 +196,7 @@ public class GuiControl : MonoBehaviour
     public void CloseAllUpgradePanels()
     {
         gunsT2.PlayReverse(); gunsT3.PlayReverse();
-        gunsT4.PlayReverse();
+        gunsT4.PlayReverse(); gunsT5.PlayReverse(); gunsT6.PlayReverse();
         upGradePanel.PlayReverse();
         guns2isOpen = false; guns3isOpen = false;
         guns4isOpen = false; guns5isOpen = false; guns6isOpen = false; upGradePasnelisOpen = false;

@@ -122,9 +122,20 @@ public class PlayerControl : Player {
 
 	public override void EarnExp (int earnedExp)
 	{
+		levelBeforeEarnEx = myStats.level;
 		myStats.AddExp(earnedExp);
 		SetUsableUpgrade();
 		ShowLevelProgresAnim();
+		// Crossing a tier's level offers that tier's guns.
+		int tier = PlayerStatics.TierOfLevel(myStats.level);
+		if(tier > PlayerStatics.TierOfLevel(levelBeforeEarnEx))
+		{
+			if(tier == 2) GuiControl.instance.SetUpGuns2Panel(true);
+			else if(tier == 3) GuiControl.instance.SetUpGuns3Panel(true);
+			else if(tier == 4) GuiControl.instance.SetUpGuns4Panel(true);
+			else if(tier == 5) GuiControl.instance.SetUpGuns5Panel(true);
+			else GuiControl.instance.SetUpGuns6Panel(true);
+		}
 	}
 
 	public override void TakeDamage (float damageToMe)
