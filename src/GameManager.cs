@@ -13,6 +13,8 @@ public class GameManager : MonoBehaviour
     const float MapSize = 50f;
     const float ShapeReach = 0.4f;
     static readonly string[] EnemyNames = { "Nova", "Blitz", "Comet", "Vortex", "Rogue", "Spark", "Titan", "Echo", "Flux" };
+    static readonly int[] ShapeMaxHealth = { Items.SquareMaxHeath, Items.TriangeMaxHeath, Items.PentagonMaxHeath, Items.HexagonMaxHeath };
+    static readonly int[] ShapeExp = { Items.SquareExp, Items.TriangeExp, Items.PentagonExp, Items.HexagonExp };
 
     public static GameManager instance;
     /// <summary>At least 9: the leaderboard lists ten names.</summary>
@@ -191,9 +193,8 @@ public class GameManager : MonoBehaviour
         }
         foreach (Shape shape in shapes)
         {
-            int maxHealth = new[] { Items.SquareMaxHeath, Items.TriangeMaxHeath, Items.PentagonMaxHeath, Items.HexagonMaxHeath }[shape.kind];
-            if (shape.stats.live < maxHealth)
-                ShowHealth(shape.sprite.transform.position, shape.stats.live / maxHealth);
+            if (shape.stats.live < ShapeMaxHealth[shape.kind])
+                ShowHealth(shape.sprite.transform.position, shape.stats.live / ShapeMaxHealth[shape.kind]);
         }
         healthContainer.End();
     }
@@ -278,7 +279,7 @@ public class GameManager : MonoBehaviour
 
     void ShapeKilled(Shape shape, Player shooter)
     {
-        shooter.EarnExp(new[] { Items.SquareExp, Items.TriangeExp, Items.PentagonExp, Items.HexagonExp }[shape.kind]);
+        shooter.EarnExp(ShapeExp[shape.kind]);
         shooter.myStats.live = Mathf.Min(shooter.myStats.maxLive, shooter.myStats.live + shape.stats.reHealth);
         foreach (Player player in allPlayers)
         {
