@@ -177,6 +177,7 @@ namespace UnityEngine
         static List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         static List<(MonoBehaviour owner, string method, float at)> invokes = new List<(MonoBehaviour, string, float)>();
         static List<Routine> routines = new List<Routine>();
+        static Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         static float time;
         static int frame;
 
@@ -241,7 +242,9 @@ namespace UnityEngine
 
         static object Call(MonoBehaviour behaviour, string method)
         {
-            MethodInfo info = behaviour.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+            var key = (behaviour.GetType(), method);
+            if (!methods.TryGetValue(key, out MethodInfo info))
+                methods[key] = info = key.Item1.GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
             try
             {
                 return info?.Invoke(behaviour, null);
