@@ -331,17 +331,16 @@ public class GuiControl : MonoBehaviour
     {
         
         kills.Enqueue(enemyName);
-        StartCoroutine(ShowMessage());
+        if (kills.Count == 1)
+            StartCoroutine(ShowMessage());
         
     }
 
     IEnumerator ShowMessage()
     {
-        if (kills.Count <= 1)
-        {
-            message.text = "Killed " + kills.Dequeue();
-        }
+        message.text = "Killed " + kills.Peek();
         yield return new WaitForSeconds(2);
+        kills.Dequeue();
         if (kills.Count == 0)
         {
             message.text = string.Empty;

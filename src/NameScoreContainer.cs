@@ -13,6 +13,7 @@ public class NameScoreContainer
 
 	private NameScore[] pool;
 	private NameScore prefab;
+	private Transform canvas;
 	private int poolSize;
 	private int currentCount;
 	private int initalizedCount;
@@ -24,6 +25,7 @@ public class NameScoreContainer
 		// At least one slot, so doubling capacity never stays at zero.
 		_poolSize = Mathf.Max(_poolSize, 1);
 		prefab = _prefab;
+		this.canvas = canvas;
 		initalizedCount = _initalizationCount;
 		currentCount = 0;
 		poolSize = _poolSize;
@@ -65,6 +67,7 @@ public class NameScoreContainer
 				poolSize *= 2;
 			}
 			pool[currentCount] = Object.Instantiate(prefab);
+			pool[currentCount].transform.SetParent(canvas);
 		}
 		return pool[currentCount++];
 	}

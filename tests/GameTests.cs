@@ -115,6 +115,20 @@ public class GameTests
         Assert.Equal(GunTypes.LargeFrontGun, player.myStats.gunType);
         Assert.Same(scene.gameManager.weaponPrefabs[(int)GunTypes.LargeFrontGun], player.sprite.sprite);
         Assert.Equal(Items.BulletOfLargeFrontGun.damage * 1.1f, player.myStats.bulletObj.damage, 3);
+        scene.gui.SetUpGuns6Panel(true);
+        scene.gui.CloseAllUpgradePanels();
+        Assert.False(scene.gui.gunsT6.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void LabelsPastThePoolJoinTheNameCanvas()
+    {
+        Scene scene = Launch();
+        Transform canvas = scene.gameManager.nameCanvas;
+        var labels = new NameScoreContainer(scene.gameManager.nameScorePrefab, 1, 0, canvas);
+        labels.Start();
+        Assert.Same(canvas, labels.GetObject().transform.parent);
+        Assert.Same(canvas, labels.GetObject().transform.parent);
     }
 
     [Fact]
@@ -167,10 +181,12 @@ public class GameTests
         PlayerControl player = scene.gameManager.myPlayer;
         player.EarnExp(30);
         scene.gui.SetUpGuns5Panel(true);
+        scene.gui.SetUpGuns6Panel(true);
         Die(scene);
         Assert.Equal(GameState.GameOver, scene.gameManager.gameState);
         Assert.True(scene.gui.menuReplayTop.gameObject.activeSelf);
         Assert.False(scene.gui.gunsT5.gameObject.activeSelf);
+        Assert.False(scene.gui.gunsT6.gameObject.activeSelf);
         Assert.Equal("30", scene.gui.scoreTextonRestartMenu.text);
         Assert.Equal(30, Items.HighScore);
         Do(scene, "replay");
