@@ -248,7 +248,7 @@ public class Items
     {
         get
         {
-            return (int)23;
+            return 23;
         }
     }
 
@@ -264,7 +264,7 @@ public class Items
     {
         get
         {
-            return (int)35;
+            return 35;
         }
     }
 
@@ -272,7 +272,7 @@ public class Items
     {
         get
         {
-            return (int)65;
+            return 65;
         }
     }
 
@@ -283,7 +283,7 @@ public class Items
     {
         get
         {
-            return (int)45; ;
+            return 45;
         }
     }
 
@@ -299,7 +299,7 @@ public class Items
     {
         get
         {
-            return (int)75;
+            return 75;
         }
     }
 

@@ -140,7 +140,7 @@ public class PlayerControl : Player {
 
 	public override void TakeDamage (float damageToMe)
 	{
-		myStats.live = Mathf.Max((float)myStats.live - damageToMe, 0);
+		myStats.live = Mathf.Max(myStats.live - damageToMe, 0);
 		if(myStats.live <= 0)
 		{
 			isDead = true;
@@ -181,7 +181,7 @@ public class PlayerControl : Player {
 		// With limits 100, 200, level 2 and 150 total exp: start is 300 - 200 = 100, fill (150 -
 		// 100) / 200 = 0.25.
 		int previousLeveltotalLimit = previousExpsTotal - (myStats.level - 1 < GameManager.instance.levelLimits.Count ? GameManager.instance.levelLimits[myStats.level - 1] : GameManager.instance.levelLimits[GameManager.instance.levelLimits.Count - 1]);
-		targetLevelBarFill = (float)(myStats.totalExp - previousLeveltotalLimit) / (float)GameManager.instance.levelLimits[myStats.level < GameManager.instance.levelLimits.Count ? myStats.level - 1 : GameManager.instance.levelLimits.Count - 1];
+		targetLevelBarFill = (float)(myStats.totalExp - previousLeveltotalLimit) / GameManager.instance.levelLimits[myStats.level < GameManager.instance.levelLimits.Count ? myStats.level - 1 : GameManager.instance.levelLimits.Count - 1];
 		showLevelBarAnim = true;
 	}
 
