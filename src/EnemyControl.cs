@@ -38,7 +38,7 @@ public class EnemyControl : Player
 
     private float fireTime;
     
-    private const float DegToRad = 0.0174532924F;
+    private const float DegToRad = Mathf.Deg2Rad;
 
     
     public EnemyControl()
@@ -365,19 +365,19 @@ public class EnemyControl : Player
                 // the Atan2 value stays.
                 if (randomPoint.x > 0 && randomPoint.y > 0)//[1,1]
                 {
-                    TargetForward = 360 - Vector2.Angle(new Vector2(0, 1), randomPoint);
+                    TargetForward = 360 - Vector2.Angle(Vector2.up, randomPoint);
                 }
                 else if (randomPoint.x < 0 && randomPoint.y > 0)//[-1,1]
                 {
-                    TargetForward = Vector2.Angle(new Vector2(0, 1), randomPoint);
+                    TargetForward = Vector2.Angle(Vector2.up, randomPoint);
                 }
                 else if (randomPoint.x > 0 && randomPoint.y < 0)//[1,-1]
                 {
-                    TargetForward = 360 - Vector2.Angle(new Vector2(0, 1), randomPoint);
+                    TargetForward = 360 - Vector2.Angle(Vector2.up, randomPoint);
                 }
                 else if (randomPoint.x < 0 && randomPoint.y < 0)//[-1,-1]
                 {
-                    TargetForward = Vector2.Angle(new Vector2(0, 1), randomPoint);
+                    TargetForward = Vector2.Angle(Vector2.up, randomPoint);
                 }
             }
 
