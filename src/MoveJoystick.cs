@@ -21,15 +21,15 @@ public class MoveJoystick : MonoBehaviour, IPointerDownHandler, IDragHandler, IP
         Vector2 position = data.position;
         Vector2 buttonPos = buttonBack.transform.position;
 
-        Vector2 o = position - buttonPos;
-        if (o.sqrMagnitude > 0)
+        Vector2 dir = position - buttonPos;
+        if (dir.sqrMagnitude > 0)
         {
-            if (o.magnitude > movementRange)
+            if (dir.magnitude > movementRange)
             {
-                position = buttonPos + o.normalized * movementRange;
+                position = buttonPos + dir.normalized * movementRange;
             }
             buttonKnob.transform.position = position;
-            direction = o.normalized;
+            direction = dir.normalized;
 
             angle = Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg;
         }
